@@ -13,7 +13,7 @@ namespace Infragistics.WebUI.Shared
 	/// </summary>
 	[ParseChildren(true)]
 	[PersistChildren(false)]
-	public abstract class SmartWebControl : WebControl
+	public abstract class SmartWebControl : WebControl, IPostBackDataHandler
 	{
 		/// <summary>
 		/// The renderer made by CreateRenderer.
@@ -154,6 +154,19 @@ namespace Infragistics.WebUI.Shared
 		{
 			get { return this.browserTarget; }
 			set { this.browserTarget = value; }
+		}
+
+		/// <summary>
+		/// Hands the client state of the post-data field to the control, as a callback does.
+		/// </summary>
+		bool IPostBackDataHandler.LoadPostData(string postDataKey, System.Collections.Specialized.NameValueCollection postCollection)
+		{
+			SmartCallback.ApplyClientValues(this, postCollection[postDataKey]);
+			return false;
+		}
+
+		void IPostBackDataHandler.RaisePostDataChangedEvent()
+		{
 		}
 	}
 }
