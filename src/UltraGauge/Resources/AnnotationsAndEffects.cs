@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 
 namespace Infragistics.UltraGauge.Resources
 {
@@ -50,6 +51,10 @@ namespace Infragistics.UltraGauge.Resources
 
 		internal override void Render(PrimitiveCollection primitives, Rectangle bounds)
 		{
+			GraphicsPath box = new GraphicsPath();
+			box.AddRectangle(bounds);
+			primitives.Add(box, Color.LightYellow, Color.DimGray);
+			primitives.AddText(this.text, bounds, Color.Black);
 		}
 	}
 
@@ -66,8 +71,25 @@ namespace Infragistics.UltraGauge.Resources
 	/// </summary>
 	public class ShadowGaugeEffect : GaugeEffect
 	{
+		/// <summary>
+		/// Puts beneath everything drawn a copy of each shape, moved down and to the right and
+		/// filled and stroked in a see-through black where the shape is.
+		/// </summary>
 		internal override void Apply(PrimitiveCollection primitives)
 		{
+			Color shadow = Color.FromArgb(64, Color.Black);
+			Primitive[] drawn = new Primitive[primitives.Count];
+			primitives.CopyTo(drawn, 0);
+			for (int i = 0; i < drawn.Length; i++)
+			{
+				GraphicsPath path = (GraphicsPath)drawn[i].Path.Clone();
+				using (Matrix offset = new Matrix())
+				{
+					offset.Translate(3, 3);
+					path.Transform(offset);
+				}
+				primitives.Insert(i, new Primitive(path, drawn[i].Fill.IsEmpty ? Color.Empty : shadow, drawn[i].Stroke.IsEmpty ? Color.Empty : shadow));
+			}
 		}
 	}
 }

@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Web.UI;
 
 namespace Infragistics.UltraGauge.Resources
@@ -54,6 +56,16 @@ namespace Infragistics.UltraGauge.Resources
 
 		internal override void Render(PrimitiveCollection primitives, Rectangle bounds, IGaugeComponent component)
 		{
+			// The dial is the largest circle the bounds hold, less a small margin.
+			float radius = Math.Min(bounds.Width, bounds.Height) / 2f - 4;
+			PointF centre = new PointF(bounds.X + bounds.Width / 2f, bounds.Y + bounds.Height / 2f);
+			GraphicsPath dial = new GraphicsPath();
+			dial.AddEllipse(centre.X - radius, centre.Y - radius, 2 * radius, 2 * radius);
+			primitives.Add(dial, Color.WhiteSmoke, Color.DimGray);
+			foreach (RadialGaugeScale scale in this.scales)
+			{
+				scale.Render(primitives, centre, radius, component);
+			}
 		}
 	}
 
@@ -73,6 +85,15 @@ namespace Infragistics.UltraGauge.Resources
 
 		internal override void Render(PrimitiveCollection primitives, Rectangle bounds, IGaugeComponent component)
 		{
+			// The track lies across the bounds, a tenth of their width in from each side.
+			RectangleF track = new RectangleF(bounds.X + bounds.Width * 0.1f, bounds.Y + bounds.Height * 0.3f, bounds.Width * 0.8f, bounds.Height * 0.2f);
+			GraphicsPath path = new GraphicsPath();
+			path.AddRectangle(track);
+			primitives.Add(path, Color.WhiteSmoke, Color.DimGray);
+			foreach (LinearGaugeScale scale in this.scales)
+			{
+				scale.Render(primitives, track, component);
+			}
 		}
 	}
 
@@ -92,6 +113,10 @@ namespace Infragistics.UltraGauge.Resources
 
 		internal override void Render(PrimitiveCollection primitives, Rectangle bounds, IGaugeComponent component)
 		{
+			GraphicsPath display = new GraphicsPath();
+			display.AddRectangle(bounds);
+			primitives.Add(display, Color.Black, Color.Empty);
+			primitives.AddText(this.text, bounds, Color.Lime);
 		}
 	}
 }

@@ -45,6 +45,15 @@ namespace Infragistics.UltraGauge.Resources
 		}
 
 		/// <summary>
+		/// The point at a distance from a centre in a direction given in degrees clockwise from the right.
+		/// </summary>
+		public static PointF Polar(PointF centre, float radius, double degrees)
+		{
+			double radians = degrees * Math.PI / 180;
+			return new PointF(centre.X + radius * (float)Math.Cos(radians), centre.Y + radius * (float)Math.Sin(radians));
+		}
+
+		/// <summary>
 		/// Places bounds in an image: Left and Top place them, a Width or Height of 0 or less
 		/// takes the whole image's, and Percent scales all four by the image size.
 		/// </summary>
