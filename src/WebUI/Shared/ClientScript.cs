@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Text;
 using System.Web.UI;
 
@@ -13,14 +14,37 @@ namespace Infragistics.WebUI.Shared
 		{
 		}
 
+		/// <summary>
+		/// Registers the script to run once the page's form and the control's elements exist, and
+		/// returns "". Without a page holding a form the script cannot be registered, so it comes
+		/// back in script tags for the caller to write inline. Scripts run in the order they are
+		/// registered; addScriptTags and order are kept for the callers.
+		/// </summary>
 		public static string RegisterScriptBlock(Control control, Type type, string key, StringBuilder script, bool addScriptTags, int order)
 		{
+			Page page = control.Page;
+			if (page == null || page.Form == null)
+				return "<script type=\"text/javascript\">" + script + "</script>";
+			page.ClientScript.RegisterStartupScript(type, key, script.ToString(), true);
 			return string.Empty;
 		}
 
+		/// <summary>
+		/// True when the writer discards what is written to it, as when a control is rendered
+		/// only to run its rendering code.
+		/// </summary>
 		public static bool IsNullRendering(Control control, HtmlTextWriter writer)
 		{
-			return false;
+			TextWriter inner = writer;
+			while (inner is HtmlTextWriter)
+			{
+				TextWriter next = ((HtmlTextWriter)inner).InnerWriter;
+				if (next == inner)
+					break;
+				inner = next;
+			}
+			StreamWriter stream = inner as StreamWriter;
+			return inner == TextWriter.Null || (stream != null && stream.BaseStream == Stream.Null);
 		}
 	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using System.Globalization;
 using System.Text;
 using System.Web.UI;
 using Infragistics.WebUI.WebControls;
@@ -33,8 +35,14 @@ namespace Infragistics.WebUI.Shared
 			get { return this.smartWebControl.IsDesignMode; }
 		}
 
+		/// <summary>
+		/// Registers the create script of the client object and writes inline what could not be
+		/// registered.
+		/// </summary>
 		public virtual void RenderControlCreate(HtmlTextWriter output, string className)
 		{
+			string key = "_" + this.smartWebControl.UniqueID + "_start";
+			output.Write(ClientScript.RegisterScriptBlock(this.smartWebControl, this.smartWebControl.GetControlType(), key, this.RenderControlCreateString(className), false, 0));
 		}
 
 		public StringBuilder RenderControlCreateString(string className)
@@ -42,9 +50,25 @@ namespace Infragistics.WebUI.Shared
 			return this.RenderControlScript(className);
 		}
 
+		/// <summary>
+		/// Builds the create script: a variable "o" + ClientID holding a new client object of the
+		/// class, given the id, the client events, the properties and the callback function.
+		/// </summary>
 		public virtual StringBuilder RenderControlScript(string className)
 		{
-			return new StringBuilder();
+			string clientID = this.smartWebControl.ClientID;
+			ArrayList propertyList = new ArrayList();
+			StringBuilder script = new StringBuilder();
+			script.Append("var o").Append(clientID).Append(" = new ").Append(className).Append("(\"").Append(clientID).Append("\", ");
+			this.RenderClientEvents(propertyList, script);
+			script.Append('[');
+			this.RenderControlProperties(propertyList, script);
+			script.Append("], ");
+			if (this.Page != null)
+				script.Append("function(arg, ctx, oncomplete, onerror){ ").Append(this.Page.ClientScript.GetCallbackEventReference(this.smartWebControl, "arg", "oncomplete", "ctx", "onerror", true)).Append("; }");
+			else
+				script.Append("null");
+			return script.Append(");");
 		}
 
 		public virtual void RenderContents(HtmlTextWriter output)
@@ -55,14 +79,35 @@ namespace Infragistics.WebUI.Shared
 		{
 		}
 
+		/// <summary>
+		/// Writes each property as a JavaScript (and JSON) string literal followed by a comma.
+		/// </summary>
 		protected void RenderControlProperties(ArrayList propertyList, StringBuilder buffer)
 		{
 			foreach (object property in propertyList)
-				buffer.Append('"').Append(property).Append("\",");
+			{
+				buffer.Append('"');
+				foreach (char c in Convert.ToString(property, CultureInfo.InvariantCulture))
+				{
+					if (c == '"' || c == '\\')
+						buffer.Append('\\').Append(c);
+					else if (c == '\n')
+						buffer.Append("\\n");
+					else if (c < ' ' || c == '\u2028' || c == '\u2029')
+						buffer.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
+					else
+						buffer.Append(c);
+				}
+				buffer.Append("\",");
+			}
 		}
 
+		/// <summary>
+		/// Writes the hidden field that carries the control's data back on a postback.
+		/// </summary>
 		protected void RenderPostDataField(HtmlTextWriter output)
 		{
+			output.Write("<input type=\"hidden\" name=\"" + this.smartWebControl.UniqueID + "\" id=\"" + this.smartWebControl.ClientID + "_data\" value=\"\" />");
 		}
 	}
 }

@@ -50,6 +50,46 @@ namespace Infragistics.WebUI.Shared
 		protected abstract SmartRenderer CreateRenderer();
 
 		/// <summary>
+		/// Registers the client script of the control, from JavaScriptFileName when it is set and
+		/// otherwise the embedded resource through WebResource.axd, and the page's callback script.
+		/// </summary>
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (this.Page == null || this.IsDesignMode)
+				return;
+			ClientScriptManager manager = this.Page.ClientScript;
+			if (this.JavaScriptFileName.Length > 0)
+				manager.RegisterClientScriptInclude(this.GetControlType(), this.JavaScriptFileName, this.ResolveClientUrl(this.JavaScriptFileName));
+			else
+				manager.RegisterClientScriptResource(this.GetControlType(), this.resourceJavaScript);
+			if (this is ICallbackEventHandler)
+				manager.GetCallbackEventReference(this, "arg", "oncomplete", "ctx", "onerror", true);
+		}
+
+		/// <summary>
+		/// Writes the contents alone: the control writes its own id, class and style.
+		/// </summary>
+		protected override void Render(HtmlTextWriter writer)
+		{
+			this.RenderContents(writer);
+		}
+
+		/// <summary>
+		/// Writes no outer tag.
+		/// </summary>
+		public override void RenderBeginTag(HtmlTextWriter writer)
+		{
+		}
+
+		/// <summary>
+		/// Writes no outer tag.
+		/// </summary>
+		public override void RenderEndTag(HtmlTextWriter writer)
+		{
+		}
+
+		/// <summary>
 		/// The type whose assembly embeds the client script.
 		/// </summary>
 		public virtual Type GetControlType()
