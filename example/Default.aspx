@@ -10,10 +10,25 @@
 		needle.Value = value > 100 ? 0 : value;
 	}
 
-	// Every refresh the client asks for shows the server's time on the digital gauge.
+	// A click on the dial moves the needle to the click and shows where it hit on the digital
+	// gauge; a refresh with no click, such as the timer's, shows the server's time.
 	void Gauge1_AsyncRefresh(object sender, RefreshEventArgs e)
 	{
-		((DigitalGauge)Gauge1.Gauges[2]).Text = DateTime.Now.ToString("HH:mm:ss");
+		HitTest hit = e.HitTest;
+		RadialGauge dial = (RadialGauge)Gauge1.Gauges[0];
+		DigitalGauge display = (DigitalGauge)Gauge1.Gauges[2];
+		if (!hit.IsInside(dial))
+		{
+			display.Text = DateTime.Now.ToString("HH:mm:ss");
+			return;
+		}
+		RadialGaugeScale scale = dial.Scales[0];
+		double angle = hit.GetAngle(dial);
+		// The scale sweeps clockwise from its start angle, as the dial is drawn.
+		double share = ((angle - scale.StartAngle) % 360 + 360) % 360 / (scale.EndAngle - scale.StartAngle);
+		if (share <= 1)
+			scale.Markers[0].Value = Math.Round(scale.Axis.Minimum + share * (scale.Axis.Maximum - scale.Axis.Minimum));
+		display.Text = hit.X + "," + hit.Y + " " + Math.Round(angle);
 	}
 </script>
 <!DOCTYPE html>
@@ -65,6 +80,7 @@
 	</igGauge:UltraGauge>
 	<p><asp:Button ID="Raise" runat="server" Text="Raise the needle by 10" OnClick="Raise_Click" /></p>
 	<p id="clicked"></p>
+	<p id="needle">Needle at <%= ((RadialGauge)Gauge1.Gauges[0]).Scales[0].Markers[0].Value %></p>
 </form>
 </body>
 </html>
