@@ -106,13 +106,15 @@ namespace Infragistics.WebUI.Shared
 		}
 
 		/// <summary>
-		/// Puts every property that can be reset back to its default.
+		/// Puts every property that can be reset back to its default. CanResetValue is false for a
+		/// read-only property, so one that holds state (a collection) is reset through its Reset
+		/// method when its ShouldSerialize method says it holds any.
 		/// </summary>
 		public virtual void Reset()
 		{
 			foreach (PropertyDescriptor property in TypeDescriptor.GetProperties(this))
 			{
-				if (property.CanResetValue(this))
+				if (property.CanResetValue(this) || (property.IsReadOnly && property.ShouldSerializeValue(this)))
 					property.ResetValue(this);
 			}
 		}
