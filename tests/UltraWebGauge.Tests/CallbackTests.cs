@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Net;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -17,16 +16,7 @@ namespace UltraWebGauge.Tests
 		public CallbackTests(ExampleSite site)
 		{
 			this.site = site;
-			fields = HiddenFields(site.Get("/Default.aspx", cookies).Text);
-		}
-
-		// The page's hidden fields, URL-encoded as a form, less the gauge's post-data field.
-		static string HiddenFields(string page)
-		{
-			var form = new StringBuilder();
-			foreach (Match field in Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-				form.Append(field.Groups[1].Value).Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(field.Groups[2].Value))).Append('&');
-			return form.ToString();
+			fields = ExampleSite.HiddenFields(site.Get("/Default.aspx", cookies).Text);
 		}
 
 		// Posts a Refresh callback and returns the answer's parts: image URL, marker lines, "aR|".

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace UltraWebGauge.Tests
@@ -45,6 +46,15 @@ namespace UltraWebGauge.Tests
 			public string ContentType;
 			public byte[] Body;
 			public string Text { get { return Encoding.UTF8.GetString(Body); } }
+		}
+
+		// The page's hidden fields, URL-encoded as a form, less the gauge's post-data field.
+		public static string HiddenFields(string page)
+		{
+			var form = new StringBuilder();
+			foreach (Match field in Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+				form.Append(field.Groups[1].Value).Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(field.Groups[2].Value))).Append('&');
+			return form.ToString();
 		}
 
 		public Reply Get(string path, CookieContainer cookies)

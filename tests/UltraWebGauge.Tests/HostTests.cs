@@ -110,6 +110,20 @@ namespace UltraWebGauge.Tests
 		}
 
 		[Fact]
+		public void PostbacksKeepTheRaisedNeedleAndAGaugeAddedInCode()
+		{
+			var cookies = new CookieContainer();
+			string page = site.Get("/Default.aspx", cookies).Text;
+			Assert.Contains("Needle at 30", page);
+			for (int i = 0; i < 2; i++)
+				page = site.Post("/Default.aspx", ExampleSite.HiddenFields(page) + "Raise=Raise", cookies).Text;
+			Assert.Contains("Needle at 50", page);
+			page = site.Get("/Cases.aspx?case=added", cookies).Text;
+			Assert.Contains("1 gauges", page);
+			Assert.Contains("1 gauges", site.Post("/Cases.aspx?case=added", ExampleSite.HiddenFields(page), cookies).Text);
+		}
+
+		[Fact]
 		public void WithoutAPageTheGaugeWritesItsCreateScriptInlineWithNoCallbackAndNoOuterTag()
 		{
 			var writer = new StringWriter();
