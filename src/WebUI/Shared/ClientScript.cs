@@ -16,14 +16,14 @@ namespace Infragistics.WebUI.Shared
 
 		/// <summary>
 		/// Registers the script to run once the page's form and the control's elements exist, and
-		/// returns "". Without a page holding a form the script cannot be registered, so it comes
-		/// back in script tags for the caller to write inline. Scripts run in the order they are
-		/// registered; addScriptTags and order are kept for the callers.
+		/// returns "". Asked to write it inline, or without a page holding a form to register it
+		/// with, it returns the script in script tags for the caller to write. Scripts run in the
+		/// order they are registered, so order is not used.
 		/// </summary>
-		public static string RegisterScriptBlock(Control control, Type type, string key, StringBuilder script, bool addScriptTags, int order)
+		public static string RegisterScriptBlock(Control control, Type type, string key, StringBuilder script, bool writeInline, int order)
 		{
 			Page page = control.Page;
-			if (page == null || page.Form == null)
+			if (writeInline || page == null || page.Form == null)
 				return "<script type=\"text/javascript\">" + script + "</script>";
 			page.ClientScript.RegisterStartupScript(type, key, script.ToString(), true);
 			return string.Empty;

@@ -36,13 +36,10 @@ namespace Infragistics.WebUI.Shared
 		}
 
 		/// <summary>
-		/// Registers the create script of the client object and writes inline what could not be
-		/// registered.
+		/// Registers the create script of the client object; the renderers of the controls do it.
 		/// </summary>
 		public virtual void RenderControlCreate(HtmlTextWriter output, string className)
 		{
-			string key = "_" + this.smartWebControl.UniqueID + "_start";
-			output.Write(ClientScript.RegisterScriptBlock(this.smartWebControl, this.smartWebControl.GetControlType(), key, this.RenderControlCreateString(className), false, 0));
 		}
 
 		public StringBuilder RenderControlCreateString(string className)
