@@ -8,7 +8,7 @@
 		if (Request.QueryString["case"] == "missing")
 			CaseGauge.DeploymentScenario.FilePath = "NoSuchFolder";
 		else if (Request.QueryString["case"] == "seq")
-			CaseGauge.DeploymentScenario.ImageURL = "GaugeImages/Seq#SEQNUM(3).#EXT";
+			CaseGauge.DeploymentScenario.ImageURL = "GaugeImages/Seq#SEQNUM(3)_#CLIENT.#EXT";
 	}
 
 	void Page_Load(object sender, EventArgs e)

@@ -85,11 +85,11 @@ namespace UltraWebGauge.Tests
 		}
 
 		[Fact]
-		public void SequenceNumberCyclesThroughThreeNames()
+		public void SequenceNumberCyclesThroughThreeNamesThatHoldTheClientId()
 		{
-			int first = int.Parse(ImageName("seq").Substring(3));
+			int first = int.Parse(ImageName("seq").Substring(3, 1));
 			for (int i = 1; i <= 3; i++)
-				Assert.Equal("Seq" + (first + i) % 3, ImageName("seq"));
+				Assert.Equal("Seq" + (first + i) % 3 + "_CaseGauge", ImageName("seq"));
 		}
 
 		[Fact]
@@ -130,6 +130,14 @@ namespace UltraWebGauge.Tests
 			new UltraGauge { ID = "G1" }.RenderControl(new HtmlTextWriter(writer));
 			string html = writer.ToString();
 			Assert.StartsWith("<script type=\"text/javascript\">var oG1 = new WebGauge(\"G1\", [],[], null);</script><div id=\"G1\"", html);
+			// With a folder that exists the image is saved there and its URL stays unresolved.
+			string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+			var gauge = new UltraGauge { ID = "G2" };
+			gauge.DeploymentScenario.FilePath = folder;
+			gauge.RenderControl(new HtmlTextWriter(writer));
+			Assert.Contains("<img src=\"GaugeImages/G2_unknown.png?t=", writer.ToString());
+			Assert.True(File.Exists(Path.Combine(folder, "G2_unknown.png")));
+			Directory.Delete(folder, true);
 		}
 
 		[Fact]

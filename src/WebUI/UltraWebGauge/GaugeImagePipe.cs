@@ -111,10 +111,12 @@ namespace Infragistics.WebUI.UltraWebGauge
             }
 
             // With no Session there is nowhere to look up the image, so an error image is streamed
-            // in place of the gauge.
+            // in place of the gauge, when there is a response to stream it into.
             if (this.Context == null || this.Context.Response == null || this.Context.Request == null || this.Context.Session == null)
             {
-                this.StreamImage(this.GetErrorImage("GaugeImagePipe cannot render because Context, Response, Request, or Session is null"));                
+                if (this.Context != null && this.Context.Response != null)
+                    using (Bitmap errorImage = this.GetErrorImage("GaugeImagePipe cannot render because Context, Response, Request, or Session is null"))
+                        this.StreamImage(errorImage);
                 return;
             }
 

@@ -188,9 +188,9 @@ namespace Infragistics.WebUI.UltraWebGauge {
         /// Gets a value between 0 and 360 representing the angle in degrees of the mouse down/click event from the center of the gauge's bounds
         /// </summary>
         /// <param name="gauge">The gauge</param>
-        /// <returns>The simplified angle</returns>
+        /// <returns>The simplified angle, or -1 if the event is not inside the gauge's bounds</returns>
         public double GetAngle(Gauge gauge) {
-            return Geometry.SimplifyAngle(Geometry.RadianToDegree(GetAnglePI(gauge)));
+            return IsInside(gauge) ? Geometry.SimplifyAngle(Geometry.RadianToDegree(GetAnglePI(gauge))) : -1;
         }
 
         private double GetAnglePI(Gauge gauge) {
@@ -203,9 +203,8 @@ namespace Infragistics.WebUI.UltraWebGauge {
             double xComponent = this.x - bounds[0] - bounds[2] / 2;
             double yComponent = this.y - bounds[1] - bounds[3] / 2;
 
-            // A point level with the centre gives a divide by zero here, which the double type
-            // turns into infinity, so Atan returns pi/2.
-            double angle = Math.Atan(Math.Abs(xComponent / yComponent));
+            // A point level with the centre gives pi/2, and the centre itself 0.
+            double angle = Math.Atan2(Math.Abs(xComponent), Math.Abs(yComponent));
 
             // Folds the first-quadrant angle into the full circle for the quadrant the point is
             // in, taking upward in the image as negative y.

@@ -302,86 +302,91 @@ namespace Infragistics.WebUI.UltraWebGauge
             // Parse out the extension of the old image
             string imageType = imageName.Substring(imageName.LastIndexOf('.') + 1);
 
-            // PERFORMANCE: Keep a static list of all the images that need
-            // to be cleaned up.
-            if (imagesToDelete == null)
-                imagesToDelete = new System.Collections.ArrayList();
-
-            int i = imagesToDelete.Count;
-            // One timestamp is used for the whole pass, so every age comparison uses the same
-            // "now".
-            long now = DateTime.Now.Ticks;
-
-            // Walks the list backwards so RemoveAt(i) does not shift entries that are still to be
-            // visited.
-            while (i-- > 0)
+            // The list is shared by every instance, so concurrent disposals take the shared
+            // static lock while they read and change it.
+            lock (_LockableStaticObject)
             {
-                // Get the next image information
-                object[] arr = imagesToDelete[i] as object[];
-                if (arr != null)
-                {
-                    // If we just created this image, then update the creation
-                    // time and remove the string representing the old url
-                    if (imageName != null &&
-                        arr[0].Equals(imageName))
-                    {
-                        arr[1] = now;
-                        imageName = null;
-                    }
-                    else if (now - (long)arr[1] > (10 * 60 * 1E7))
-                    {
-                        imagesToDelete.RemoveAt(i);
+                // PERFORMANCE: Keep a static list of all the images that need
+                // to be cleaned up.
+                if (imagesToDelete == null)
+                    imagesToDelete = new System.Collections.ArrayList();
 
-                        string path = arr[0] as string;
-                        if (path != null)
-                        {
-                            // Don't let any exceptions thrown in this method get back to the caller
-                            try
-                            {
-                                if (File.Exists(path))
-                                    File.Delete(path);
-                            }
-                            catch (Exception) { }
-                        }
-                    }
-                }
-            }
+                int i = imagesToDelete.Count;
+                // One timestamp is used for the whole pass, so every age comparison uses the same
+                // "now".
+                long now = DateTime.Now.Ticks;
 
-            // Find all the images in the assigned location. Delete the old ones.
-            string[] files = Directory.GetFiles(this.mappedPath, this.ClientID + "*." + imageType);
-
-            i = files == null ? 0 : files.Length;
-            // With one file or none nothing is deleted, so a lone image stays even when it is old.
-            if (i > 1)
-            {
+                // Walks the list backwards so RemoveAt(i) does not shift entries that are still to be
+                // visited.
                 while (i-- > 0)
                 {
-                    string path = files[i];
-
-                    // Don't let any exceptions thrown in this method get back to the caller
-                    try
+                    // Get the next image information
+                    object[] arr = imagesToDelete[i] as object[];
+                    if (arr != null)
                     {
-                        // If this is an old file, delete it
-                        long firstLogicWrite = now;
-
-                        DateTime lastLogicWrite = File.GetLastWriteTime(path);
-
-                        long lastLw = lastLogicWrite.Ticks;
-                        // 20 * 60 * 1E7 ticks is twenty minutes; files last written earlier than
-                        // that are removed.
-                        if (firstLogicWrite - lastLw > (20 * 60 * 1E7))
+                        // If we just created this image, then update the creation
+                        // time and remove the string representing the old url
+                        if (imageName != null &&
+                            arr[0].Equals(imageName))
                         {
-                            File.Delete(path);
+                            arr[1] = now;
+                            imageName = null;
+                        }
+                        else if (now - (long)arr[1] > (10 * 60 * 1E7))
+                        {
+                            imagesToDelete.RemoveAt(i);
+
+                            string path = arr[0] as string;
+                            if (path != null)
+                            {
+                                // Don't let any exceptions thrown in this method get back to the caller
+                                try
+                                {
+                                    if (File.Exists(path))
+                                        File.Delete(path);
+                                }
+                                catch (Exception) { }
+                            }
                         }
                     }
-                    catch (Exception) { }
                 }
-            }
 
-            // Save the old image name and creation time so that we can
-            // examine it later if the control has been garbage collected.
-            if (imageName != null)
-                imagesToDelete.Add(new object[] { imageName, now });
+                // Find all the images in the assigned location. Delete the old ones.
+                string[] files = Directory.GetFiles(this.mappedPath, this.ClientID + "*." + imageType);
+
+                i = files == null ? 0 : files.Length;
+                // With one file or none nothing is deleted, so a lone image stays even when it is old.
+                if (i > 1)
+                {
+                    while (i-- > 0)
+                    {
+                        string path = files[i];
+
+                        // Don't let any exceptions thrown in this method get back to the caller
+                        try
+                        {
+                            // If this is an old file, delete it
+                            long firstLogicWrite = now;
+
+                            DateTime lastLogicWrite = File.GetLastWriteTime(path);
+
+                            long lastLw = lastLogicWrite.Ticks;
+                            // 20 * 60 * 1E7 ticks is twenty minutes; files last written earlier than
+                            // that are removed.
+                            if (firstLogicWrite - lastLw > (20 * 60 * 1E7))
+                            {
+                                File.Delete(path);
+                            }
+                        }
+                        catch (Exception) { }
+                    }
+                }
+
+                // Save the old image name and creation time so that we can
+                // examine it later if the control has been garbage collected.
+                if (imageName != null)
+                    imagesToDelete.Add(new object[] { imageName, now });
+            }
         }
         #endregion //Dispose
 
@@ -750,7 +755,7 @@ namespace Infragistics.WebUI.UltraWebGauge
         private const string VIEWSTATE_PRESET_NAME = "ViewState";
 
 		// Xml tokens and their single character replacements
-		private static string[][] xmlFlags;
+		private static volatile string[][] xmlFlags;
 
 		/// <summary>
 		/// Filters text to replace chars that are undesirable with child text writes.
@@ -760,11 +765,12 @@ namespace Infragistics.WebUI.UltraWebGauge
 		/// <returns>The original text with the modified xml tags.</returns>
 		private string FilterViewState( string xml, bool save )
 		{
-			// The table is built lazily and shared as a static; it holds only constant data.
+			// The table is built lazily and shared as a static; it holds only constant data, and is
+			// published only once both rows are filled, so a concurrent request never sees it half built.
 			if ( xmlFlags == null )
 			{
-				xmlFlags = new string[2][];
-				xmlFlags[ 0 ] = new string[]
+				string[][] flags = new string[2][];
+				flags[ 0 ] = new string[]
 					{
 						"BrushElement", "StrokeElement", "igGaugeProp:", "RadialGauge",
 						"Markers>", "Labels", "Scale", "Axes>", "Color=\"", 
@@ -775,11 +781,12 @@ namespace Infragistics.WebUI.UltraWebGauge
 						"Width=\"", "Gradient"
 					};
 
-				int i = xmlFlags[0].Length;
+				int i = flags[0].Length;
 				// ignore the first char because it is 0
-				xmlFlags[ 1 ] = new string[ i ];
+				flags[ 1 ] = new string[ i ];
 				while ( i-- > 0 )
-					xmlFlags[ 1 ][ i ] = ( (char) (i+1) ).ToString(CultureInfo.InvariantCulture);
+					flags[ 1 ][ i ] = ( (char) (i+1) ).ToString(CultureInfo.InvariantCulture);
+				xmlFlags = flags;
 			}
 
 			// Also replace return carriages and newlines so that they don't create new

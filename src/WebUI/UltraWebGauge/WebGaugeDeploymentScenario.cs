@@ -196,7 +196,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 		/// Fills ImageURLResolved and FilePathResolved from ImageURL. The file path uses only the
 		/// last '/' segment of the URL, joined to mappedPath. For example,
 		/// "GaugeImages/#CLIENT_#SESSION.#EXT" becomes mappedPath\#CLIENT_#SESSION.#EXT, and its
-		/// tokens are replaced at the end.
+		/// tokens are replaced before the sequence number.
 		/// </summary>
 		internal void ResolveFilePathAndImageURL(string mappedPath)
 		{
@@ -210,61 +210,6 @@ namespace Infragistics.WebUI.UltraWebGauge
 			string[] pieces = this.ImageURL.Split('/');
 			string filename = pieces[pieces.Length - 1];
 			this.FilePathResolved = System.IO.Path.Combine(mappedPath, filename);
-
-			if (useSequence)
-			{
-				#region Resolve Sequence
-				// Matches "#SEQNUM(5)", allowing spaces around the parentheses and the digits.
-				// Group 1 holds the cycle length.
-				string regexSequence = "#SEQNUM\\s*\\(\\s*(\\d+)\\s*\\)";
-				long sequenceMaximum = 1L;
-				if (System.Text.RegularExpressions.Regex.Match(this.ImageURL, regexSequence).Success)
-				{
-					// A value too large for Int64 throws here. A value of zero makes the modulo
-					// below divide by zero.
-					sequenceMaximum = Int64.Parse(System.Text.RegularExpressions.Regex.Matches(this.ImageURL, regexSequence)[0].Groups[1].Value);
-				}
-				else
-				{
-					sequenceMaximum = 1;
-				}
-
-				// Since the #SEQNUM is used, cycle through a sequence of files instead of keeping the same name.  This way there isn't just one file for 
-				// everyone to cache and we get better control of which images are ultimately flushed since we know the most recent sequence number each
-				// time we generate one.
-				string searchRegexFile = System.Text.RegularExpressions.Regex.Replace(filename, regexSequence, "*").Replace("#EXT", "*");
-				// Throws if mappedPath does not exist. The renderer checks for the folder only in
-				// FileSystem mode.
-				string[] currentFiles = System.IO.Directory.GetFiles(mappedPath, searchRegexFile);
-				System.DateTime mostRecentFile = DateTime.MinValue;
-				long mostRecentSequenceNumber = -1;
-				// The regex is not anchored and the file name is not escaped. Characters such as
-				// '.' keep their regex meaning, and the match runs against the full path.
-				string filenameRegex = System.Text.RegularExpressions.Regex.Replace(filename, regexSequence, @"(\d+)").Replace("#EXT", @"\w*");
-				foreach (string currentFileExisting in currentFiles)
-				{
-					System.Text.RegularExpressions.MatchCollection m = System.Text.RegularExpressions.Regex.Matches(currentFileExisting, filenameRegex);
-
-					if (m.Count > 0 && m[0].Success)
-					{
-						long seqNum = Int64.Parse(m[0].Groups[1].Value);
-						System.DateTime lastWriteTime = System.IO.File.GetLastWriteTime(currentFileExisting);
-						// Picks the sequence number of the most recently written file, not the
-						// highest one. Ties keep the first file found.
-						if (lastWriteTime.CompareTo(mostRecentFile) > 0)
-						{
-							mostRecentFile = lastWriteTime;
-							mostRecentSequenceNumber = seqNum;
-						}
-					}
-				}
-				// The next slot wraps around. With maximum 3, the last value 2 becomes 0. With no
-				// files the value stays -1, so the result is 0.
-				mostRecentSequenceNumber = (mostRecentSequenceNumber + 1) % sequenceMaximum;
-				this.ImageURLResolved = System.Text.RegularExpressions.Regex.Replace(this.ImageURLResolved, regexSequence, mostRecentSequenceNumber.ToString());
-				this.FilePathResolved = System.Text.RegularExpressions.Regex.Replace(this.FilePathResolved, regexSequence, mostRecentSequenceNumber.ToString());
-				#endregion //Resolve Sequence
-			}
 
 			// The extension is the enum name in lower case, such as "png" or "jpg". It follows the
 			// ImageType setting, not the real content of the file.
@@ -298,11 +243,10 @@ namespace Infragistics.WebUI.UltraWebGauge
 
 				try
 				{
-					if (gauge.Page != null && gauge.Page.Request != null)
+					if (gauge.Page != null && gauge.Page.Request != null && this.FilePathResolved.StartsWith("~"))
 					{
-						// Replaces every '~', not just a leading one, with the physical
-						// application root.
-						this.FilePathResolved = this.FilePathResolved.Replace("~", gauge.Page.Request.PhysicalApplicationPath);
+						// Replaces a leading '~' with the physical application root.
+						this.FilePathResolved = gauge.Page.Request.PhysicalApplicationPath + this.FilePathResolved.Substring(1);
 					}
 				}
 				catch (HttpException)
@@ -311,7 +255,8 @@ namespace Infragistics.WebUI.UltraWebGauge
 				}
 
 				//not perfect... but better than fake '~' url..
-				this.ImageURLResolved = gauge.Page.ResolveUrl(this.ImageURLResolved);
+				if (gauge.Page != null)
+					this.ImageURLResolved = gauge.Page.ResolveUrl(this.ImageURLResolved);
 			}
 			else
 			{
@@ -319,10 +264,66 @@ namespace Infragistics.WebUI.UltraWebGauge
 				clientID = "unknown";
 			}
 
-			// Token replacement comes last, after the sequence number and the '~' mapping. The
-			// session ID is therefore not scanned for "#SEQNUM".
+			// Tokens are replaced after the '~' mapping and before the sequence number, so the
+			// sequence search finds the files of this gauge and session.
 			this.ImageURLResolved = this.ImageURLResolved.Replace("#SESSION", unique).Replace("#CLIENT", clientID).Replace("#EXT", ext);
 			this.FilePathResolved = this.FilePathResolved.Replace("#SESSION", unique).Replace("#CLIENT", clientID).Replace("#EXT", ext);
+
+			if (useSequence)
+			{
+				#region Resolve Sequence
+				// Matches "#SEQNUM(5)", allowing spaces around the parentheses and the digits.
+				// Group 1 holds the cycle length.
+				string regexSequence = "#SEQNUM\\s*\\(\\s*(\\d+)\\s*\\)";
+				long sequenceMaximum = 1L;
+				if (System.Text.RegularExpressions.Regex.Match(this.ImageURL, regexSequence).Success)
+				{
+					// A value too large for Int64 throws here. A value of zero makes the modulo
+					// below divide by zero.
+					sequenceMaximum = Int64.Parse(System.Text.RegularExpressions.Regex.Matches(this.ImageURL, regexSequence)[0].Groups[1].Value);
+				}
+				else
+				{
+					sequenceMaximum = 1;
+				}
+
+				// Since the #SEQNUM is used, cycle through a sequence of files instead of keeping the same name.  This way there isn't just one file for 
+				// everyone to cache and we get better control of which images are ultimately flushed since we know the most recent sequence number each
+				// time we generate one.
+				filename = filename.Replace("#SESSION", unique).Replace("#CLIENT", clientID);
+				string searchRegexFile = System.Text.RegularExpressions.Regex.Replace(filename, regexSequence, "*").Replace("#EXT", "*");
+				// Throws if mappedPath does not exist. The renderer checks for the folder only in
+				// FileSystem mode.
+				string[] currentFiles = System.IO.Directory.GetFiles(mappedPath, searchRegexFile);
+				System.DateTime mostRecentFile = DateTime.MinValue;
+				long mostRecentSequenceNumber = -1;
+				// The regex is not anchored and the file name is not escaped. Characters such as
+				// '.' keep their regex meaning, and the match runs against the full path.
+				string filenameRegex = System.Text.RegularExpressions.Regex.Replace(filename, regexSequence, @"(\d+)").Replace("#EXT", @"\w*");
+				foreach (string currentFileExisting in currentFiles)
+				{
+					System.Text.RegularExpressions.MatchCollection m = System.Text.RegularExpressions.Regex.Matches(currentFileExisting, filenameRegex);
+
+					if (m.Count > 0 && m[0].Success)
+					{
+						long seqNum = Int64.Parse(m[0].Groups[1].Value);
+						System.DateTime lastWriteTime = System.IO.File.GetLastWriteTime(currentFileExisting);
+						// Picks the sequence number of the most recently written file, not the
+						// highest one. Ties keep the first file found.
+						if (lastWriteTime.CompareTo(mostRecentFile) > 0)
+						{
+							mostRecentFile = lastWriteTime;
+							mostRecentSequenceNumber = seqNum;
+						}
+					}
+				}
+				// The next slot wraps around. With maximum 3, the last value 2 becomes 0. With no
+				// files the value stays -1, so the result is 0.
+				mostRecentSequenceNumber = (mostRecentSequenceNumber + 1) % sequenceMaximum;
+				this.ImageURLResolved = System.Text.RegularExpressions.Regex.Replace(this.ImageURLResolved, regexSequence, mostRecentSequenceNumber.ToString());
+				this.FilePathResolved = System.Text.RegularExpressions.Regex.Replace(this.FilePathResolved, regexSequence, mostRecentSequenceNumber.ToString());
+				#endregion //Resolve Sequence
+			}
 		}
 
 		private ImageDeploymentMode _Mode;
