@@ -72,8 +72,8 @@ namespace Infragistics.WebUI.UltraWebGauge {
                 if (parts.Length >= 6) {
                     int rawX = -1;
                     int rawY = -1;
-                    int scrollLeft = 0;
-                    int scrollTop = 0;
+                    int shownWidth = 0;
+                    int shownHeight = 0;
                     try {
                         rawX = int.Parse(parts[0], CultureInfo.CurrentCulture);
                     } catch {
@@ -85,18 +85,18 @@ namespace Infragistics.WebUI.UltraWebGauge {
                         return;
                     }
                     try {
-                        scrollLeft = int.Parse(parts[2], CultureInfo.CurrentCulture);
+                        shownWidth = int.Parse(parts[2], CultureInfo.CurrentCulture);
                     } catch {
                         return;
                     }
                     try {
-                        scrollTop = int.Parse(parts[3], CultureInfo.CurrentCulture);
+                        shownHeight = int.Parse(parts[3], CultureInfo.CurrentCulture);
                     } catch {
                         return;
                     }
-                    // The two scroll values are divisors, so a zero in either leaves the position
+                    // The shown width and height are divisors, so a zero in either leaves the position
                     // unknown instead of throwing.
-                    if (scrollLeft == 0 || scrollTop == 0) {
+                    if (shownWidth == 0 || shownHeight == 0) {
                         return;
                     }
 
@@ -105,18 +105,18 @@ namespace Infragistics.WebUI.UltraWebGauge {
                     height = imageSize.Height;
                     // Scales the client point to the rendered image using integer division, so a
                     // raw 50 over 100 on a 200-wide image gives 100.
-                    x = width * rawX / scrollLeft;
-                    y = height * rawY / scrollTop;
+                    x = width * rawX / shownWidth;
+                    y = height * rawY / shownHeight;
 
                     // The modifier bits are 1 shift, 2 ctrl, 4 alt and 8 mouse down, and a bad
                     // value leaves all four false without dropping the parsed position.
-                    int modifer;
+                    int modifiers;
                     try {
-                        modifer = int.Parse(parts[4], CultureInfo.CurrentCulture);
-                        shift = (modifer & 1) != 0;
-                        ctrl = (modifer & 2) != 0;
-                        alt = (modifer & 4) != 0;
-                        mouseDown = (modifer & 8) != 0;
+                        modifiers = int.Parse(parts[4], CultureInfo.CurrentCulture);
+                        shift = (modifiers & 1) != 0;
+                        ctrl = (modifiers & 2) != 0;
+                        alt = (modifiers & 4) != 0;
+                        mouseDown = (modifiers & 8) != 0;
                     } catch {
                         // ignore
                     }
@@ -229,28 +229,26 @@ namespace Infragistics.WebUI.UltraWebGauge {
                 return null;
             }
             Rectangle bounds = gauge.Bounds;
-            // Despite their names, left and top hold the gauge's width and height, and width and
-            // height hold its left and top.
-            double left = bounds.Width;
-            double top = bounds.Height;
-            double width = bounds.Left;
-            double height = bounds.Top;
+            double gaugeWidth = bounds.Width;
+            double gaugeHeight = bounds.Height;
+            double gaugeLeft = bounds.Left;
+            double gaugeTop = bounds.Top;
             // Percent bounds are scaled by the render size, so 50 percent of a 200 wide render is
             // 100 pixels.
             if (gauge.BoundsMeasure == Measure.Percent) {
-                left = left * this.width / 100;
-                top = top * this.height / 100;
-                width = width * this.width / 100;
-                height = height * this.height / 100;
+                gaugeWidth = gaugeWidth * this.width / 100;
+                gaugeHeight = gaugeHeight * this.height / 100;
+                gaugeLeft = gaugeLeft * this.width / 100;
+                gaugeTop = gaugeTop * this.height / 100;
             }
             // A gauge size of zero or less is taken to mean the full render size.
-            if (left <= 0) left = this.width;
-            if (top <= 0) top = this.height;
+            if (gaugeWidth <= 0) gaugeWidth = this.width;
+            if (gaugeHeight <= 0) gaugeHeight = this.height;
             // The edges count as inside, and the array is returned as left, top, width, height.
-            if (this.x < width || this.x > width + left || this.y < height || this.y > height + top) {
+            if (this.x < gaugeLeft || this.x > gaugeLeft + gaugeWidth || this.y < gaugeTop || this.y > gaugeTop + gaugeHeight) {
                 return null;
             } else {
-                return new double[] { width, height, left, top };
+                return new double[] { gaugeLeft, gaugeTop, gaugeWidth, gaugeHeight };
             }
         }
     }

@@ -1679,7 +1679,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 			//
 			#region Dimensions
 
-			bool defaultMssngDim = (((width.IsEmpty || width.Type.Equals(UnitType.Pixel)) &&
+			bool defaultMissingDimension = (((width.IsEmpty || width.Type.Equals(UnitType.Pixel)) &&
 				(!height.IsEmpty && !height.Type.Equals(UnitType.Pixel)))
 				||
 				((!width.IsEmpty && !width.Type.Equals(UnitType.Pixel))));	// Done in the
@@ -1691,14 +1691,14 @@ namespace Infragistics.WebUI.UltraWebGauge
 				// if the height is specified, we'll always write them to the design so that we can adjust
 				// when the height is fixed.
 				//
-				if (false == sizingDefined && (error || design || defaultMssngDim || this.bitMapSize.Width > 0))
+				if (false == sizingDefined && (error || design || defaultMissingDimension || this.bitMapSize.Width > 0))
 				{
 					width = Unit.Pixel(UltraGauge.DefaultSize);
 				}
 			}
 			else // designed and runtime the same except for when overriden
 			{
-				if ( ! design && ! error && ! defaultMssngDim)
+				if ( ! design && ! error && ! defaultMissingDimension)
 				{
 					// If bitMapSize setting determines the size, don't write out the empty
 					// width value at runtime.
@@ -1712,14 +1712,14 @@ namespace Infragistics.WebUI.UltraWebGauge
 
 			if (height.IsEmpty)
 			{
-				if (false == heightDefined && (error || design || defaultMssngDim || this.bitMapSize.Height > 0))
+				if (false == heightDefined && (error || design || defaultMissingDimension || this.bitMapSize.Height > 0))
 				{
 					height = Unit.Pixel(UltraGauge.DefaultSize);
 				}
 			}
 			else
 			{
-				if ( ! design && ! error && ! defaultMssngDim)
+				if ( ! design && ! error && ! defaultMissingDimension)
 				{
 					// If bitMapSize setting determines the size, don't write out the empty
 					// height value at runtime ... leave it to native designer for now.
