@@ -45,7 +45,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_Initialize"),
         NotifyParentProperty(true), 
         
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge" ),
         DefaultValue("")
         ]
@@ -64,7 +64,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_Click"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -82,7 +82,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_DblClick"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -99,7 +99,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_MouseDown"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -116,7 +116,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_MouseUp"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -133,7 +133,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_MouseMove"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -150,7 +150,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_MouseOver"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]
@@ -167,7 +167,7 @@ namespace Infragistics.WebUI.UltraWebGauge {
         LocalizedDescription("LC_ClientSideEvents_P_MouseOut"),
         NotifyParentProperty(true), 
 
-        Editor("Infragistics.WebUI.Design.ClientSideEventEditor, Ixnelia.WebUI.Design.v16.2, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb", typeof(UITypeEditor)),
+        Editor(AssemblyRef.ClientSideEventEditor, typeof(UITypeEditor)),
         ClientSideEventArguments( "oGauge,oEvent,x,y" ),
         DefaultValue("")
         ]

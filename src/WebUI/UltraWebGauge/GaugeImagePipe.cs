@@ -16,7 +16,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 	/// </summary>
 	[
 	ToolboxBitmap( typeof( GaugeImagePipe ), "GaugeImagePipe.png" ),
-	Designer("Infragistics.UltraGauge.Design.GaugeImagePipeDesigner, Ixnelia.WebUI.UltraGauge.v16.2.Design, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")
+	Designer("Infragistics.UltraGauge.Design.GaugeImagePipeDesigner, " + AssemblyRef.GaugeDesignDll)
 	]
     public class GaugeImagePipe : Control, IUltraLicensedComponent
 	{

@@ -20,7 +20,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 	/// </summary>
 	[ToolboxBitmap(typeof(UltraGauge), "UltraGauge.png")]
 	[ToolboxData("<{0}:UltraGauge runat=server></{0}:UltraGauge>")]
-	[Designer("Infragistics.UltraGauge.Design.UltraWebGaugeDesigner, Ixnelia.WebUI.UltraGauge.v16.2.Design, Version=16.2.20162.1023, Culture=neutral, PublicKeyToken=7dd5c3163f2cd0cb")]
+	[Designer("Infragistics.UltraGauge.Design.UltraWebGaugeDesigner, " + AssemblyRef.GaugeDesignDll)]
 	[Infragistics.WebUI.Util.Serialization.PresetSerializationFlags(Infragistics.WebUI.Util.Serialization.PresetSerializationFlags.RestrictType)]
 	[Infragistics.WebUI.Util.Serialization.PresetSerializationFlags(Infragistics.WebUI.Util.Serialization.PresetSerializationFlags.RestrictProperties)]
 	[Infragistics.WebUI.Util.Serialization.PresetSerializationFlags(Infragistics.WebUI.Util.Serialization.PresetSerializationFlags.RestrictType | Infragistics.WebUI.Util.Serialization.PresetSerializationFlags.RestrictProperties)]
@@ -250,7 +250,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 		/// <summary>
 		/// Gets or sets javascript file name to be used for this control.
 		/// </summary>
-        [DefaultValue( "" )]
+        [DefaultValue( JavaScriptFileNameDefault )]
 		public override string JavaScriptFileName
 		{
 			get
@@ -1173,10 +1173,10 @@ namespace Infragistics.WebUI.UltraWebGauge
 			if ( state == null || state.Length < 3 ) return;
 			// Each line holds one element: "r|gauge|scale|marker|value",
 			// "l|gauge|scale|marker|value" or "d|gauge|text".
-			string[] elems = state.Split( '\n' );
+			string[] elems = state.Split( Sep2Flag );
 			foreach ( string elem in elems )
 			{
-				string[] parms = elem.Split( "|"[0] );
+				string[] parms = elem.Split( SepFlag[0] );
 				int parmCount = parms.Length;
 				if ( parmCount < 3 ) continue;
 				// Indexes are parsed with the invariant culture. Input that is not numeric throws
@@ -1213,7 +1213,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 					case DigitalFlag:
 						DigitalGauge dgauge = Gauges[ gaugeIndex ] as DigitalGauge;
 						if ( dgauge != null && parmCount >= 3 )
-							dgauge.Text = parms[ 2 ].Replace( SeparatorHideFlag, "|" );
+							dgauge.Text = parms[ 2 ].Replace( SeparatorHideFlag, SepFlag );
 						break;
 				}
 			}
@@ -1767,7 +1767,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 			else if (System.IO.Directory.Exists(this.DeploymentScenario.FilePath))
 				return this.DeploymentScenario.FilePath;
 			else
-				return "ERROR";
+				return WebGaugeRenderer.ERROR;
 		}
 		#endregion //System.Web overrides
 

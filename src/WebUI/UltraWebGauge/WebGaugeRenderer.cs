@@ -129,10 +129,10 @@ namespace Infragistics.WebUI.UltraWebGauge
 							string serializeValue = System.ComponentModel.TypeDescriptor.GetProperties(markers[n])["Value"].Converter.ConvertToInvariantString(markers[n].Value);
 
 							if (devolatileChanges.Length > 1)
-								devolatileChanges.Append('\n');
+								devolatileChanges.Append(UltraGauge.Sep2Flag);
 							// Line format is "r|gauge|scale|marker|value", one marker per line,
 							// separated by '\n'. Linear markers use "l".
-							string markerInfo = "r" + "|" + gaugeIndex + "|" + j + "|" + n + "|" + serializeValue;
+							string markerInfo = UltraGauge.RadialFlag + UltraGauge.SepFlag + gaugeIndex + UltraGauge.SepFlag + j + UltraGauge.SepFlag + n + UltraGauge.SepFlag + serializeValue;
 
 							devolatileChanges.Append(markerInfo);
 						}
@@ -150,8 +150,8 @@ namespace Infragistics.WebUI.UltraWebGauge
 							string serializeValue = System.ComponentModel.TypeDescriptor.GetProperties(markers[n])["Value"].Converter.ConvertToInvariantString(markers[n].Value);
 
 							if (devolatileChanges.Length > 1)
-								devolatileChanges.Append('\n');
-							string markerInfo = "l" + "|" + gaugeIndex + "|" + j + "|" + n + "|" + serializeValue;
+								devolatileChanges.Append(UltraGauge.Sep2Flag);
+							string markerInfo = UltraGauge.LinearFlag + UltraGauge.SepFlag + gaugeIndex + UltraGauge.SepFlag + j + UltraGauge.SepFlag + n + UltraGauge.SepFlag + serializeValue;
 
 							devolatileChanges.Append(markerInfo);
 						}
@@ -163,11 +163,11 @@ namespace Infragistics.WebUI.UltraWebGauge
 					if (dg.Text != null)
 					{
 						if (devolatileChanges.Length > 1)
-							devolatileChanges.Append('\n');
+							devolatileChanges.Append(UltraGauge.Sep2Flag);
 						// '|' is the field separator and '\n' the record separator. Digital text
 						// therefore swaps '|' for "<split>" and newlines for spaces.
-						string decharacterizedText = dg.Text.Replace("|", "<split>").Replace('\n', ' ');
-						string markerInfo = "d" + "|" + gaugeIndex + "|" + decharacterizedText;
+						string decharacterizedText = dg.Text.Replace(UltraGauge.SepFlag, UltraGauge.SeparatorHideFlag).Replace(UltraGauge.Sep2Flag, ' ');
+						string markerInfo = UltraGauge.DigitalFlag + UltraGauge.SepFlag + gaugeIndex + UltraGauge.SepFlag + decharacterizedText;
 
 						devolatileChanges.Append(markerInfo);
 					}
