@@ -365,15 +365,10 @@ namespace Infragistics.WebUI.UltraWebGauge
                         // Don't let any exceptions thrown in this method get back to the caller
                         try
                         {
-                            // If this is an old file, delete it
-                            long firstLogicWrite = now;
-
-                            DateTime lastLogicWrite = File.GetLastWriteTime(path);
-
-                            long lastLw = lastLogicWrite.Ticks;
+                            // If this is an old file, delete it.
                             // 20 * 60 * 1E7 ticks is twenty minutes; files last written earlier than
                             // that are removed.
-                            if (firstLogicWrite - lastLw > (20 * 60 * 1E7))
+                            if (now - File.GetLastWriteTime(path).Ticks > (20 * 60 * 1E7))
                             {
                                 File.Delete(path);
                             }
@@ -1037,7 +1032,7 @@ namespace Infragistics.WebUI.UltraWebGauge
 					this.KeyIntoSession(key, this.UniqueID + "_key");
 					// The "t" file-time value changes the URL each time so browsers do not reuse a
 					// cached image.
-					return string.Concat(new object[] { this.DeploymentScenario.ImagePipeURL, "?GaugeID=", this.UniqueID, "&KxRx=", key, "&t=", DateTime.Now.ToFileTime() });
+					return this.DeploymentScenario.ImagePipeURL + "?GaugeID=" + this.UniqueID + "&KxRx=" + key + "&t=" + DateTime.Now.ToFileTime();
 				}
 
 				this.DeploymentScenario.ResolveFilePathAndImageURL(mappedPath);
